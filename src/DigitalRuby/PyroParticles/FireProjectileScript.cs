@@ -9,4 +9,11 @@ namespace DigitalRuby.PyroParticles
     /// <param name="script">Script</param>
     /// <param name="pos">Collision position</param>
     public delegate void FireProjectileCollisionDelegate(FireProjectileScript script, Vector3 pos);
+
+    /// <summary>
+    /// The script that the delegate above names.
+    /// </summary>
+    public class FireProjectileScript : MonoBehaviour
+    {
+    }
 }
