@@ -117,10 +117,14 @@ public static class Player
             Wait(seconds);
             return true;
         }
-        if (verb == "destroy" && words.Length == 2 && GameObject.Find(words[1]) != null)
+        if (verb == "destroy" && words.Length == 2)
         {
-            Object.Destroy(GameObject.Find(words[1]));
-            return true;
+            GameObject target = GameObject.Find(words[1]);
+            if (target != null)
+            {
+                Object.Destroy(target);
+            }
+            return target != null;
         }
         if (verb == "load" && words.Length == 2 && scenes.Contains(words[1]))
         {
