@@ -119,12 +119,12 @@ public abstract class GameTest
 }
 
 /// <summary>
-/// One test a job of the game, numbered as in DESIGN.md.
+/// One test for each thing the game does, from the main menu to the ads.
 /// </summary>
-public class JobTests : GameTest
+public class GameFlowTests : GameTest
 {
     [Fact]
-    public void Job01_MainMenuForcesSoundOnAtFirstVisitAndKeepsItOffLater()
+    public void MainMenuForcesSoundOnAtFirstVisitAndKeepsItOffLater()
     {
         PlayerPrefs.SetInt("Sound", 0);
         Player.Start("MainMenu");
@@ -136,7 +136,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_SoundButtonFlipsPrefVolumeMusicAndSprite()
+    public void SoundButtonFlipsPrefVolumeMusicAndSprite()
     {
         Player.Start("MainMenu");
         Script<MainMenu>().Sound_On_Off();
@@ -149,7 +149,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_PlayShowsLoadingThenModeSelectionAfterThreeSeconds()
+    public void PlayShowsLoadingThenModeSelectionAfterThreeSeconds()
     {
         Player.Start("MainMenu");
         Script<MainMenu>().Play();
@@ -157,7 +157,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_MoreOpensCustomerServicePage()
+    public void MoreOpensCustomerServicePage()
     {
         Player.Start("MainMenu");
         Script<MainMenu>().More();
@@ -165,7 +165,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_RateUsOpensPrivacyPolicyPage()
+    public void RateUsOpensPrivacyPolicyPage()
     {
         Player.Start("MainMenu");
         Script<MainMenu>().RateUs();
@@ -173,7 +173,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_QuitQuitsTheApplication()
+    public void QuitQuitsTheApplication()
     {
         Player.Start("MainMenu");
         Script<MainMenu>().Quit();
@@ -181,7 +181,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_LevelSelectionLocksLevelsNotUnlockedShowsInterstitialAndStopsMusicWhenSoundIsOff()
+    public void LevelSelectionLocksLevelsNotUnlockedShowsInterstitialAndStopsMusicWhenSoundIsOff()
     {
         PlayerPrefs.SetInt("Sound", 0);
         PlayerPrefsXY.SetBool("level2", false);
@@ -193,7 +193,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_ChosenLevelIsPlayedAfterLoading()
+    public void ChosenLevelIsPlayedAfterLoading()
     {
         Player.Start("LevelSelection");
         Script<LevelSelection>().levelToLoad(3);
@@ -203,7 +203,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_BackShowsLoadingThenModeSelection()
+    public void BackShowsLoadingThenModeSelection()
     {
         Player.Start("LevelSelection");
         Script<LevelSelection>().Back();
@@ -211,7 +211,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_LevelStartSpawnsLevelPlacesPlayerAndShowsObjective()
+    public void LevelStartSpawnsLevelPlacesPlayerAndShowsObjective()
     {
         PlayerPrefs.SetInt("Sound", 0);
         PlayLevel(2);
@@ -224,7 +224,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_ObjectiveOkHidesPanelAndStartsTimer()
+    public void ObjectiveOkHidesPanelAndStartsTimer()
     {
         PlayLevel(1).ObjectivePanelOkBtn();
         Assert.Null(Find("ObjectivePanel"));
@@ -232,7 +232,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_ClearingEnemiesWinsOnceAfterTwoSeconds()
+    public void ClearingEnemiesWinsOnceAfterTwoSeconds()
     {
         PlayLevel(7);
         ClearEnemies();
@@ -240,7 +240,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_WinUnlocksNextLevelShowsPanelFreezesTimeAndShowsInterstitial()
+    public void WinUnlocksNextLevelShowsPanelFreezesTimeAndShowsInterstitial()
     {
         PlayLevel(5).Win();
         Assert.False(PlayerPrefsXY.GetBool("level6", true));
@@ -249,7 +249,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_Level3ClearedRevealsItemRunsCameraSixSecondsThenInformation()
+    public void Level3ClearedRevealsItemRunsCameraSixSecondsThenInformation()
     {
         PlayLevel(3);
         ClearEnemies();
@@ -266,7 +266,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_Level4IntroThenGirlDancesAndWinAfterFourSeconds()
+    public void Level4IntroThenGirlDancesAndWinAfterFourSeconds()
     {
         PlayLevel(4);
         Assert.Null(Find("ObjectivePanel"));
@@ -288,7 +288,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_InformationOkHidesPanelBringsGuiBackAndRunsTime()
+    public void InformationOkHidesPanelBringsGuiBackAndRunsTime()
     {
         PlayLevel(9);
         Player.Wait(3.3f);
@@ -301,7 +301,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_LoseShowsFailedPanelFreezesTimeAndShowsInterstitial()
+    public void LoseShowsFailedPanelFreezesTimeAndShowsInterstitial()
     {
         PlayLevel(1).Lose();
         AssertFrozenBehind("LevelFailedPanel");
@@ -309,7 +309,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_PauseFreezesAndResumeRuns()
+    public void PauseFreezesAndResumeRuns()
     {
         Gameplay gameplay = PlayLevel(1);
         gameplay.Pause();
@@ -320,7 +320,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_GameplayGoesToLevelSelectionWithTimeResetOrToMainMenu()
+    public void GameplayGoesToLevelSelectionWithTimeResetOrToMainMenu()
     {
         Gameplay gameplay = PlayLevel(1);
         gameplay.Pause();
@@ -335,7 +335,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_MediationShowsAdOnEverySecondCallAndRewardedWithResult()
+    public void MediationShowsAdOnEverySecondCallAndRewardedWithResult()
     {
         Player.Start("MainMenu");
         int[] shown = Enumerable.Range(0, 4).Select(i =>
@@ -354,7 +354,7 @@ public class JobTests : GameTest
 }
 
 /// <summary>
-/// The rules the jobs rest on.
+/// The rules that the game's flow rests on.
 /// </summary>
 public class RuleTests : GameTest
 {
