@@ -17,7 +17,6 @@ public class Mediation : MonoBehaviour
     public void Start()
     {
         instance = this;
-        string appId = admobAppId; 
         RequestInterstitial();
     }
 
@@ -46,12 +45,10 @@ public class Mediation : MonoBehaviour
     }
     public void RequestBanner()
     {
-        string adUnitId = admobBannerId;
     }
 
     public void RequestInterstitial()
     {
-        string adUnitId = admobInterstitialId;
     }
 
     public void ShowInterstitial()
@@ -81,7 +78,7 @@ public class Mediation : MonoBehaviour
 
 
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
 
         // If no ad is ready for the zone, nothing is shown and the callback never runs.
         if (Advertisement.IsReady(zone))
@@ -89,7 +86,7 @@ public class Mediation : MonoBehaviour
             Advertisement.Show(zone, options);
         }
     }
-    void AdCallbackhanler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {
