@@ -137,7 +137,7 @@ public class Gameplay : MonoBehaviour
         // Runs every frame once the enemy count reaches zero. Levels 1, 2 and 7 to 10 have no
         // guard, so Invoke("Win") is queued again each frame until Win sets timeScale to 0. The
         // itemCollected flag makes levels 3 to 6 fire only once.
-        if (enemies.transform.childCount <= 0.0f)
+        if (enemies.transform.childCount <= 0)
         {
             if (GameManager.Instance.selected_Level == 1 || GameManager.Instance.selected_Level == 2)
             {

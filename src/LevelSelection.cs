@@ -24,12 +24,12 @@ public class LevelSelection : MonoBehaviour {
         Debug.Log("开始调用插屏"); 
         AdController.instance.ChaPing();//层序单面插屏
     }
-    public void levelToLoad(int a)
+    public void levelToLoad(int level)
     {
-        numLevel = a;
+        numLevel = level;
         // Every level loads the same "Level1" scene; Gameplay picks the content from
         // selected_Level.
-        GameManager.Instance.selected_Level = a;
+        GameManager.Instance.selected_Level = level;
         Debug.Log(GameManager.Instance.selected_Level);
         StartCoroutine(LoadGamePlay());
     }
